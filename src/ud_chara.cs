@@ -433,6 +433,8 @@ public class ud_chara : MonoBehaviour
 		
 		// grd advances last, so this frame's checks see the time up to the previous frame.
 		sectioncheck();
+		// A hit reported since the last run has been read by now; clear it for the next one.
+		restoredamaged();
 			
 	}
 
