@@ -104,6 +104,36 @@ public static class Scene
 		});
 	}
 
+	/// <summary>Physics layers: each side's shots touch only the other side's boxes.</summary>
+	public static void Sides(int hero, int heroShot, int enemy, int enemyShot)
+	{
+		int[] ls = { 0, hero, heroShot, enemy, enemyShot };
+		foreach (int a in ls) foreach (int b in ls) Physics.IgnoreLayerCollision(a, b, true);
+		Physics.IgnoreLayerCollision(heroShot, enemy, false);
+		Physics.IgnoreLayerCollision(enemyShot, hero, false);
+	}
+
+	/// <summary>A shot or attack box: ud_bullet with a trigger box and a kinematic Rigidbody.</summary>
+	public static ud_bullet Shot(GameObject g, int layer, float spd, float power, string damagename, float deathtime, float size = 0.3f)
+	{
+		g.layer = layer;
+		Box(g, size, size, 1, true);
+		g.AddComponent<Rigidbody>().isKinematic = true;
+		return Add<ud_bullet>(g, b => { b.spd = spd; b.power = power; b.damagename = damagename; b.deathtime = deathtime; });
+	}
+
+	/// <summary>A trigger box on its own child, on the given layer.</summary>
+	public static GameObject Hitbox(string name, Transform parent, int layer, float w, float h, float x = 0, float y = 0)
+	{
+		GameObject g = Obj(name, parent, x, y);
+		g.layer = layer;
+		Box(g, w, h, 1, true);
+		return g;
+	}
+
+	/// <summary>Missing art: a blank placeholder sprite.</summary>
+	public static Sprite Blank(string name = "blank") { return new Sprite { name = name }; }
+
 	/// <summary>An animation event that sets ud_animstate.nowstate when state reaches time.</summary>
 	public static void StateEvent(Animator anim, string state, float time, string nowstate)
 	{

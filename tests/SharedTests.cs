@@ -1,6 +1,8 @@
 using UnityEngine;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>The shared parts on the engine stand-in: ud_chara, ud_god and ud_bullet.</summary>
 public class SharedTests
 {

@@ -1,0 +1,1 @@
+public static class YsGame { public static void Register() { } }
