@@ -51,6 +51,7 @@ public static class Program
 		for (int i = 1; i < words.Length; i++)
 		{
 			string[] kv = words[i].Split('=');
+			if (kv[0].StartsWith("Mouse_")) kv[0] = "Mouse " + kv[0].Substring(6);
 			float v;
 			if (kv.Length == 1) Input.SetKey(kv[0], true);
 			else if (kv[0] == "mouse")

@@ -107,7 +107,7 @@ public static class Scene
 	/// <summary>Physics layers: each side's shots touch only the other side's boxes.</summary>
 	public static void Sides(int hero, int heroShot, int enemy, int enemyShot)
 	{
-		int[] ls = { 0, hero, heroShot, enemy, enemyShot };
+		int[] ls = { hero, heroShot, enemy, enemyShot };
 		foreach (int a in ls) foreach (int b in ls) Physics.IgnoreLayerCollision(a, b, true);
 		Physics.IgnoreLayerCollision(heroShot, enemy, false);
 		Physics.IgnoreLayerCollision(enemyShot, hero, false);

@@ -123,6 +123,8 @@ public class sa_hero : MonoBehaviour {
 		
 		// 照準を動かす
 		cursormove();
+		// マウスで輪を描くと斬撃
+		cursor_maru();
 		
 		// 通常状態
 		if(chr.sct==0){
@@ -157,6 +159,8 @@ public class sa_hero : MonoBehaviour {
 			// near the end of this method, so every hit must be reported again.
 			chr.movesct(4500);
 		}
+		// Life below zero enters the death state, after the damage check so that death wins.
+		if(chr.life<0 && chr.sct<5000){chr.movesct(5000);}
 		
 		// 通常状態
 		if(chr.sct==0){

@@ -176,8 +176,19 @@ namespace UnityEngine
 		}
 		public Vector3 position
 		{
-			get { return par == null ? lpos : par.position + par.rotation * Scale(par.lossyScale, lpos); }
-			set { lpos = par == null ? value : Unscale(Quaternion.Inverse(par.rotation) * (value - par.position), par.lossyScale); }
+			get { return par == null ? lpos : par.TransformPoint(lpos); }
+			set { lpos = par == null ? value : par.InverseTransformPoint(value); }
+		}
+		/// <summary>Through each parent's position, rotation and scale in turn, as a matrix would.</summary>
+		public Vector3 TransformPoint(Vector3 p)
+		{
+			Vector3 q = lpos + lrot * Scale(lscale, p);
+			return par == null ? q : par.TransformPoint(q);
+		}
+		public Vector3 InverseTransformPoint(Vector3 p)
+		{
+			Vector3 q = par == null ? p : par.InverseTransformPoint(p);
+			return Unscale(Quaternion.Inverse(lrot) * (q - lpos), lscale);
 		}
 		public Quaternion rotation
 		{
