@@ -180,11 +180,7 @@ public static class AdGame
 
 		GameObject warm = Scene.Obj("warning");
 		warm.AddComponent<TextMesh>().text = "WARNING";
-		Animator wa = warm.AddComponent<Animator>();
-		wa.state = "warning";
-		wa.AddEvent("warning", 0, "playsnd", "snd_warning");
-		wa.AddEvent("warning", 6, "dest");
-		warm.AddComponent<ud_soundevent>();
+		Scene.SoundEvent(warm, "warning", "snd_warning", 6);
 		warm.SetActive(false);
 
 		SpriteRenderer[] icons = new SpriteRenderer[3];

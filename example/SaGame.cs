@@ -138,10 +138,7 @@ public static class SaGame
 	{
 		GameObject exp = Scene.Prefab("explosion");
 		exp.AddComponent<SpriteRenderer>();
-		Animator a = exp.AddComponent<Animator>();
-		a.state = "explosion";
-		a.AddEvent("explosion", 0.4f, "dest");
-		exp.AddComponent<ud_soundevent>();
+		Scene.SoundEvent(exp, "explosion", null, 0.4f);
 		return exp;
 	}
 
@@ -207,11 +204,7 @@ public static class SaGame
 		gauge.SetActive(false);
 		GameObject readygo = Scene.Prefab("readygo");
 		readygo.AddComponent<TextMesh>().text = "READY GO";
-		Animator ra = readygo.AddComponent<Animator>();
-		ra.state = "readygo";
-		ra.AddEvent("readygo", 0, "playsnd", "snd_readygo");
-		ra.AddEvent("readygo", 2, "dest");
-		readygo.AddComponent<ud_soundevent>();
+		Scene.SoundEvent(readygo, "readygo", "snd_readygo", 2);
 		GameObject result = Scene.Prefab("result");
 		result.AddComponent<TextMesh>().text = "RESULT";
 

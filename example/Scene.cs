@@ -134,6 +134,16 @@ public static class Scene
 	/// <summary>Missing art: a blank placeholder sprite.</summary>
 	public static Sprite Blank(string name = "blank") { return new Sprite { name = name }; }
 
+	/// <summary>An animation in state, that plays the named sound at its start and destroys its object at dest (ud_soundevent).</summary>
+	public static void SoundEvent(GameObject g, string state, string sound, float dest)
+	{
+		Animator a = g.AddComponent<Animator>();
+		a.state = state;
+		if (sound != null) a.AddEvent(state, 0, "playsnd", sound);
+		a.AddEvent(state, dest, "dest");
+		g.AddComponent<ud_soundevent>();
+	}
+
 	/// <summary>An animation event that sets ud_animstate.nowstate when state reaches time.</summary>
 	public static void StateEvent(Animator anim, string state, float time, string nowstate)
 	{

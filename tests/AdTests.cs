@@ -186,6 +186,7 @@ public class AdTests
 		GameObject shot = Find("houdai").GetComponent<ad_teki>().pref_bullet[0];
 		Assert.Contains("snd_dead", Hit(shot, "hero"));
 		Assert.Equal(1, God.zanki);
+		Assert.NotEqual(0, Hero.sprtenmetsu.renderer.material.colors["_Tenmetsu"].r);
 		Program.Run("65");
 		Assert.Equal(0, Chr("hero").sct);
 		Assert.Equal(new Vector3(-1.5f, -3.3f, 0), Find("hero").transform.position);
@@ -224,6 +225,7 @@ public class AdTests
 		Program.Run("240");
 		Assert.NotNull(Find("boss"));
 		Assert.Equal("gauge_start", Find("gauge").GetComponent<Animator>().state);
+		Assert.Equal(3, Find("laser").renderer.material.scales["_MainTex"].x);
 		Chr("boss").life = 250;
 		Program.Run("1");
 		Assert.Equal(0.25f, Hero.gauge_nagasa.localScale.x, 2);
@@ -261,5 +263,22 @@ public class AdTests
 		Hit(Hero.bullet_1, "dual");
 		Assert.Equal(3, God.zanki);
 		Assert.True(Hero.zankihyouji[2].enabled);
+	}
+
+	[Fact]
+	public void Sound_volumes_follow_the_gods_settings_and_music_loops_between_its_points()
+	{
+		Stage();
+		God.sevol = 0.5f;
+		God.bgmvol = 0.25f;
+		ud_sound bgm = Find("bgm_stage01").GetComponent<ud_sound>();
+		bgm.looping = true;
+		bgm.loopin = 1;
+		bgm.loopout = 2;
+		bgm.audio.Play();
+		Program.Run("130");
+		Assert.Equal(0.5f, Find("snd_shot").audio.volume);
+		Assert.Equal(0.25f, bgm.audio.volume);
+		Assert.InRange(bgm.audio.time, 1, 2);
 	}
 }

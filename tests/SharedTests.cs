@@ -129,18 +129,27 @@ public class SharedTests
 		return p;
 	}
 
-	[Fact]
-	public void Shots_lower_an_enemys_life_kill_it_and_pay_its_score_but_not_while_muteki()
+	/// <summary>A level with one enemy at x and a shot prefab of speed spd.</summary>
+	static ad_teki ShooterLevel(float x, float life, float spd, out GameObject shot)
 	{
 		ad_teki teki = null;
-		GameObject shot = null;
+		GameObject s = null;
 		Level(() =>
 		{
 			Scene.CameraControl("", 0, 0, -10, Vector3.zero, Vector3.zero, Vector3.zero);
 			Scene.Obj("yokoscroll");
-			teki = Enemy(0, 25);
-			shot = Shot(0);
+			teki = Enemy(x, life);
+			s = Shot(spd);
 		});
+		shot = s;
+		return teki;
+	}
+
+	[Fact]
+	public void Shots_lower_an_enemys_life_kill_it_and_pay_its_score_but_not_while_muteki()
+	{
+		GameObject shot;
+		ad_teki teki = ShooterLevel(0, 25, 0, out shot);
 		ud_chara chr = teki.GetComponent<ud_chara>();
 		Object.Instantiate(shot, Vector3.zero, Quaternion.identity);
 		Frames(2);
@@ -162,15 +171,8 @@ public class SharedTests
 	[Fact]
 	public void A_shot_with_tochu_blast_ends_at_its_point()
 	{
-		ad_teki far = null;
-		GameObject shot = null;
-		Level(() =>
-		{
-			Scene.CameraControl("", 0, 0, -10, Vector3.zero, Vector3.zero, Vector3.zero);
-			Scene.Obj("yokoscroll");
-			far = Enemy(3, 100);
-			shot = Shot(10);
-		});
+		GameObject shot;
+		ad_teki far = ShooterLevel(3, 100, 10, out shot);
 		GameObject s = (GameObject)Object.Instantiate(shot, new Vector3(-1, 0, 0), Quaternion.identity);
 		s.GetComponent<ud_bullet>().tochu_blast = true;
 		s.GetComponent<ud_bullet>().tochu_blast_pos = new Vector3(1, 0, 0);
@@ -184,5 +186,21 @@ public class SharedTests
 		Object.Instantiate(shot, new Vector3(-1, 0, 0), Quaternion.identity);
 		Frames(30);
 		Assert.Equal(90, far.GetComponent<ud_chara>().life);
+	}
+
+	[Fact]
+	public void The_god_pushes_overlapping_characters_apart_along_x()
+	{
+		ud_chara a = null, b = null;
+		Level(() =>
+		{
+			Scene.MainCamera();
+			a = Scene.Add<ud_chara>(Scene.Obj("a", null, 0, 0), c => { c.kasanari_pushed = true; c.auto_run = true; });
+			b = Scene.Add<ud_chara>(Scene.Obj("b", null, 0.3f, 0.2f), c => { c.kasanari_pushed = true; c.auto_run = true; });
+		});
+		Frames(10);
+		Assert.True(b.transform.position.x - a.transform.position.x > 0.9f);
+		Assert.Equal(0.2f, b.transform.position.y, 3);
+		Assert.Equal(2, GameObject.Find("god").GetComponent<ud_god>().nowtekicnt);
 	}
 }

@@ -98,7 +98,7 @@ namespace UnityEngine
 			a %= 360;
 			if (a < 0) a += 360;
 			if (a >= 359.9999f) a = 0;
-			return a;
+			return a + 0f;
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b)
