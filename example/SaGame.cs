@@ -25,6 +25,8 @@ public static class SaGame
 		foreach (string n in new[] { "snd_blade_start", "snd_die", "snd_bonus", "snd_readygo" }) Scene.Sound(n, null, 0);
 		GameObject manager = Scene.Obj("soundmanager");
 		ud_sound hit = Scene.Sound("snd_hit", manager.transform, 0).GetComponent<ud_sound>();
+		hit.randompitch = true;
+		hit.randomhaba = new[] { 0.8f, 1.2f };
 		Scene.Add<ud_soundmanager>(manager, m => m.sndlist.Add(hit));
 
 		Scene.Ground("ground", 35, -0.5f, 110, 1);

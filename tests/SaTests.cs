@@ -48,10 +48,13 @@ public class SaTests
 		Program.Run("30 Horizontal=1");
 		Assert.Equal(3, Find("hero").transform.position.x, 1);
 		float high = 0, low = 0;
-		for (int i = 0; i < 30; i++) { Program.Run("1 x"); high = Mathf.Max(high, Find("hero").transform.position.y); }
+		bool stomp = false;
+		for (int i = 0; i < 30; i++) { Program.Run("1 x"); high = Mathf.Max(high, Find("hero").transform.position.y); stomp |= Hero.grav_now < 0 && Find("fumihantei") != null; }
+		Assert.True(stomp);
 		Program.Run("60");
 		Assert.Equal(1, Find("hero").transform.position.y, 2);
 		Assert.True(Hero.aerial < 0);
+		Assert.Null(Find("fumihantei"));
 		Program.Run("3 x");
 		for (int i = 0; i < 30; i++) { Program.Run("1"); low = Mathf.Max(low, Find("hero").transform.position.y); }
 		Assert.True(high > 3.4f && low < 2.5f, high + " " + low);
@@ -187,6 +190,8 @@ public class SaTests
 		Assert.Equal(0, Chr("boss").sct);
 		Assert.Equal(70, master.katudou_hanni2.x);
 		Assert.Equal(50, Hero.katudou_hanni1.x);
+		Program.Run("60 Horizontal=-1");
+		Assert.InRange(Find("hero").transform.position.x, 49.8f, 50);
 		Assert.Contains("readygo(Clone)=READY GO", Program.Run("130"));
 		Program.Run("181");
 		Assert.NotNull(Find("kaiwa"));
@@ -259,5 +264,7 @@ public class SaTests
 		m.sndplay("snd_hit", new Vector3(3, 4, 0));
 		Assert.Equal(new[] { "snd_hit" }, AudioSource.started.ToArray());
 		Assert.Equal(new Vector3(3, 4, 0), Find("snd_hit").transform.position);
+		Assert.InRange(Find("snd_hit").audio.pitch, 0.8f, 1.2f);
+		Assert.NotEqual(1, Find("snd_hit").audio.pitch);
 	}
 }

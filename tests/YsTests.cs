@@ -39,6 +39,7 @@ public class YsTests
 		Stage();
 		Program.Run("30 Horizontal=1");
 		Assert.Equal(2.5f, Find("hero").transform.position.x, 1);
+		Assert.InRange(Camera.main.transform.position.x, 1.5f, 2.5f);
 		Assert.Equal(0, Mathf.DeltaAngle(0, Hero.nakami.rotation.eulerAngles.y), 0);
 		float top = 0;
 		for (int i = 0; i < 20; i++) { Program.Run(i == 0 ? "1 z" : "1"); top = Mathf.Max(top, Find("hero").transform.position.y); }
