@@ -23,7 +23,7 @@ namespace UnityEngine
 
 		/// <summary>The number of frames run since the last Reset.</summary>
 		public static int frame { get; private set; }
-		/// <summary>Exceptions the scripts threw (each is also written once to standard error).</summary>
+		/// <summary>The different exceptions the scripts threw (each also written once to standard error).</summary>
 		public static readonly List<string> errors = new List<string>();
 
 		/// <summary>Forgets every object, level, input and time: a fresh engine.</summary>
@@ -157,7 +157,8 @@ namespace UnityEngine
 			{
 				Exception x = e.InnerException ?? e;
 				string msg = b.GetType().Name + "." + name + " on " + b.name + ": " + x.GetType().Name + ": " + x.Message;
-				if (!errors.Contains(msg)) Console.Error.WriteLine(msg + "\n" + x.StackTrace);
+				if (errors.Contains(msg)) return;
+				Console.Error.WriteLine(msg + "\n" + x.StackTrace);
 				errors.Add(msg);
 			}
 		}
