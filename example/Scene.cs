@@ -9,7 +9,8 @@ public static class Scene
 {
 	public static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
 	{
-		GameObject g = parent != null && !parent.gameObject.inScene ? GameObject.CreatePrefab(name) : new GameObject(name);
+		// Under a prefab the object is part of that prefab, out of the scene.
+		GameObject g = new GameObject(name);
 		if (parent != null) g.transform.parent = parent;
 		g.transform.localPosition = new Vector3(x, y, z);
 		return g;

@@ -95,8 +95,7 @@ namespace UnityEngine
 		public float pitch = 1;
 		public float time;
 		public bool isPlaying { get; private set; }
-		public int playCount;
-		public void Play() { time = 0; isPlaying = true; playCount++; started.Add(name); }
+		public void Play() { time = 0; isPlaying = true; started.Add(name); }
 		public void Stop() { isPlaying = false; }
 	}
 

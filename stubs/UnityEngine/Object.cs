@@ -57,7 +57,6 @@ namespace UnityEngine
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 		internal GameObject(string name, bool isPrefab)
 		{
@@ -167,8 +166,6 @@ namespace UnityEngine
 		public Vector3 localScale { get { return lscale; } set { lscale = value; } }
 		public Transform root { get { return par == null ? this : par.root; } }
 		internal Transform parentRaw { set { par = value; par.children.Add(this); } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 
 		public Vector3 lossyScale
 		{

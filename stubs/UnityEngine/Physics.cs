@@ -169,7 +169,7 @@ namespace UnityEngine
 				}
 				if (miss || tmin > best) continue;
 				best = tmin; found = true;
-				hitInfo.point = origin + d * tmin; hitInfo.collider = c;
+				hitInfo.point = origin + d * tmin;
 			}
 			return found;
 		}
