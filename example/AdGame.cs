@@ -31,7 +31,9 @@ public static class AdGame
 	{
 		ud_camera camm = Scene.CameraControl("", 0, 0, -10, Vector3.zero, new Vector3(-100, -100, 0), new Vector3(100, 100, 0));
 		Scene.God();
-		Scene.Sound("bgm_stage01", null, 2).GetComponent<ud_sound>().kyokuid = 1;
+		ud_sound bgm = Scene.Sound("bgm_stage01", null, 2).GetComponent<ud_sound>();
+		bgm.kyokuid = 1;
+		bgm.looping = true;
 		foreach (string n in new[] { "snd_shot", "snd_dead", "snd_item", "snd_bonus", "snd_bossdefeat", "snd_warning" }) Scene.Sound(n, null, 0);
 
 		GameObject back = Scene.Obj("background", null, 0, 0, 10);

@@ -63,9 +63,10 @@ public static class Program
 			else return null;
 		}
 		Dictionary<TextMesh, string> before = Texts();
-		AudioSource.started.Clear();
 		for (int i = 0; i < frames; i++) Engine.Step(Step);
-		return Status(before);
+		string status = Status(before);
+		AudioSource.started.Clear();
+		return status;
 	}
 
 	static Dictionary<TextMesh, string> Texts()

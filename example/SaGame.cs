@@ -158,7 +158,9 @@ public static class SaGame
 		Scene.StateEvent(anim, "blade", 0.05f, "kiri");
 		GameObject arm = Scene.Obj("arm", nakami.transform, 0, 0.5f);
 		GameObject muzzle = Scene.Obj("muzzle", arm.transform, 0.8f, 0);
-		GameObject fumi = Scene.Hitbox("fumihantei", hero.transform, HeroShot, 0.8f, 0.3f, 0, -1);
+		// The stomp box under the feet, on while falling: one stomp kills a soldier.
+		GameObject fumi = Scene.Obj("fumihantei", hero.transform, 0, -1);
+		Scene.Shot(fumi, HeroShot, 0, 30, "hero_fumi", 0, 0.8f);
 		fumi.SetActive(false);
 
 		GameObject cursor = Scene.Obj("cursor");

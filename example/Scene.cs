@@ -42,11 +42,13 @@ public static class Scene
 		return g;
 	}
 
-	/// <summary>A sound found by name: an AudioSource, with ud_sound where a kind is given.</summary>
+	/// <summary>A sound found by name: an AudioSource, with ud_sound where a kind is given. Only music
+	/// (korebgm 2) plays on awake; the others wait for a script to play them.</summary>
 	public static AudioSource Sound(string name, Transform parent = null, int korebgm = -1)
 	{
 		GameObject g = Obj(name, parent);
 		AudioSource a = g.AddComponent<AudioSource>();
+		a.playOnAwake = korebgm == 2;
 		if (korebgm >= 0) Add<ud_sound>(g, s => s.korebgm = korebgm);
 		return a;
 	}
@@ -124,9 +126,9 @@ public static class Scene
 	}
 
 	/// <summary>A trigger box on its own child, on the given layer.</summary>
-	public static GameObject Hitbox(string name, Transform parent, int layer, float w, float h, float x = 0, float y = 0)
+	public static GameObject Hitbox(string name, Transform parent, int layer, float w, float h)
 	{
-		GameObject g = Obj(name, parent, x, y);
+		GameObject g = Obj(name, parent);
 		g.layer = layer;
 		Box(g, w, h, 1, true);
 		return g;

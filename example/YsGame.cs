@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The 3D action game's levels, built in code: the title, stage01 (two grounds over water, items, a
-/// spinning togebou, a rollblade, a dog, and the goal nancy) and the ending with its credits.
+/// spinning togebou, a rollblade, a dog, a deadly box, a lift and a grab, and the goal nancy) and the
+/// ending with its credits.
 /// </summary>
 public static class YsGame
 {
@@ -66,6 +67,11 @@ public static class YsGame
 		inu.pos_tr = new[] { jaws.transform };
 		inu.eff_die = splash;
 
+		// Behind the start: a deadly box, and a lift and a grab whose owner goes to its step 10.
+		Blade(null, "hantei_enemy", 1, 2, 1, -4, 1, -3);
+		Blade(Teki("lift", "lift", 0, 1, -4).transform, "lifter", 1, 2, 1);
+		Blade(Teki("grab", "grab", 4, 1, -3).transform, "grabb", 1, 2, 1);
+
 		GameObject nancy = Scene.Obj("nancy", null, 0, 1, 35);
 		nancy.tag = "nancy";
 		Scene.Box(nancy, 2, 2, 2, true);
@@ -80,7 +86,7 @@ public static class YsGame
 		return Scene.Add<ys_teki>(g, t => { t.enemytype = type; t.pos_tr = new[] { body.transform }; t.anim = new[] { body.AddComponent<Animator>() }; });
 	}
 
-	/// <summary>A trigger box with a deadly tag, a direct child of its enemy.</summary>
+	/// <summary>A trigger box with a deadly tag, a direct child of its enemy (or on its own).</summary>
 	public static GameObject Blade(Transform parent, string tag, float w, float h, float d, float x = 0, float y = 0, float z = 0)
 	{
 		GameObject b = Scene.Obj(tag, parent, x, y, z);
@@ -137,7 +143,7 @@ public static class YsGame
 		});
 	}
 
-	/// <summary>A ragdoll, hidden until a death shows it: parts that fly off, the body splashing in the water.</summary>
+	/// <summary>A ragdoll, hidden until a death shows it: parts that fly off and land, the body splashing in the water.</summary>
 	static GameObject Ragdoll(string name, Transform parent, GameObject splash)
 	{
 		GameObject rag = Scene.Obj(name, parent);
@@ -145,6 +151,7 @@ public static class YsGame
 		{
 			GameObject p = Scene.Obj(name + "_" + part, rag.transform, 0, part == "head" ? 0.8f : 0);
 			p.AddComponent<Rigidbody>();
+			Scene.Box(p, 0.3f, 0.3f, 0.3f);
 			Scene.Add<ys_rag>(p, r => r.vecto = new Vector3(3, 6, 3));
 			Scene.Add<ys_ragparts>(p, r => { r.centerbody = part == "body"; r.eff_die = splash; });
 		}

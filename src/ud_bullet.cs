@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// A shot, or any attack box: moves along its local x at spd, and on a trigger contact with a
-/// character whose muteki is over it lowers that character's life by power, reports the hit and is
-/// gone. With tochu_blast set it bursts on reaching tochu_blast_pos.
+/// character whose muteki is over it lowers that character's life by power and reports the hit. A
+/// shot with a deathtime is then gone; a box whose deathtime is 0 or less stays and hits again on
+/// each new contact. With tochu_blast set it bursts on reaching tochu_blast_pos.
 /// </summary>
 public class ud_bullet : MonoBehaviour {
 	public float spd = 10;
@@ -57,7 +58,9 @@ public class ud_bullet : MonoBehaviour {
 		chr.damaged_tenmetsu = tenmetsu;
 		chr.attackeddir = transform.right;
 		chr.attackedrol = transform.rotation.eulerAngles;
-		atatta = true;
-		Destroy(gameObject);
+		if (deathtime > 0) {
+			atatta = true;
+			Destroy(gameObject);
+		}
 	}
 }

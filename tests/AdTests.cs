@@ -71,9 +71,9 @@ public class AdTests
 		Assert.Equal("300", Find("numbers_score").GetComponent<TextMesh>().text);
 		Assert.NotNull(Find("explosion(Clone)"));
 		Chr("dual").life = 3;
-		Hit(Hero.bullet_2, "dual");
+		string line = Hit(Hero.bullet_2, "dual");
 		Assert.Equal(300 + 5 * 200, God.score);
-		Assert.Single(AudioSource.started, "snd_bonus");
+		Assert.Matches("snd_bonus($| )", line);
 	}
 
 	[Fact]
@@ -217,6 +217,7 @@ public class AdTests
 	public void The_bosswaker_brings_the_warning_then_the_boss_and_its_gauge()
 	{
 		Stage();
+		Chr("hero").muteki = 60;
 		Assert.False(Find("boss") != null);
 		string line = Program.Run("1100");
 		Assert.Contains("warning=WARNING", line);
@@ -266,16 +267,15 @@ public class AdTests
 	}
 
 	[Fact]
-	public void Sound_volumes_follow_the_gods_settings_and_music_loops_between_its_points()
+	public void Sound_volumes_follow_the_gods_settings_and_music_plays_from_the_start_and_loops_between_its_points()
 	{
-		Stage();
+		Program.Start("ad");
+		Assert.Contains("bgm_stage01", Program.Run("1 z"));
 		God.sevol = 0.5f;
 		God.bgmvol = 0.25f;
 		ud_sound bgm = Find("bgm_stage01").GetComponent<ud_sound>();
-		bgm.looping = true;
 		bgm.loopin = 1;
 		bgm.loopout = 2;
-		bgm.audio.Play();
 		Program.Run("130");
 		Assert.Equal(0.5f, Find("snd_shot").audio.volume);
 		Assert.Equal(0.25f, bgm.audio.volume);

@@ -125,6 +125,31 @@ public class SaTests
 	}
 
 	[Fact]
+	public void A_soldiers_body_hurts_the_hero_on_each_new_contact()
+	{
+		Level();
+		Transform hei = Tekis("hei")[0].transform;
+		for (int hit = 1; hit <= 2; hit++)
+		{
+			Find("hero").transform.position = hei.position;
+			Program.Run("2");
+			Assert.Equal(100 - 10 * hit, Hero.life);
+			Program.Run("60");
+		}
+	}
+
+	[Fact]
+	public void A_stomp_kills_a_soldier()
+	{
+		Level();
+		sa_teki hei = Tekis("hei")[1];
+		Find("hero").transform.position = hei.transform.position + new Vector3(0, 3, 0);
+		Program.Run("30");
+		Assert.True(hei.chr.life < 0);
+		Assert.Equal(100, Hero.life);
+	}
+
+	[Fact]
 	public void Death_wipes_and_reloads_and_r_reloads()
 	{
 		Level();

@@ -110,18 +110,18 @@ public class YsTests
 	[Fact]
 	public void Each_death_kind_shows_its_ragdoll()
 	{
-		string[] kinds = { "enemy", "hantei_enemy", "blade", "lifter", "grabb" };
+		// The hero is put on the spikes, the deadly box, the blade, the lift and the grab.
+		string[] at = { "togebou", "hantei_enemy", "rollblade", "lift", "grab" };
 		int[] sct = { 5000, 5500, 5700, 5900, 6000 };
 		int[] rag = { 0, 3, 1, 2, -1 };
-		for (int k = 0; k < kinds.Length; k++)
+		for (int k = 0; k < at.Length; k++)
 		{
 			Stage();
-			GameObject owner = Scene.Obj("owner", null, 0, 1, 0.5f);
-			owner.AddComponent<ud_chara>();
-			YsGame.Blade(owner.transform, kinds[k], 1, 2, 1);
+			Vector3 p = Find(at[k]).transform.position;
+			Put("hero", p.x, p.y, p.z);
 			Program.Run("2");
 			Assert.Equal(sct[k], Hero.sct);
-			Assert.Equal(kinds[k] == "enemy" || kinds[k] == "hantei_enemy" ? 0 : 10, owner.GetComponent<ud_chara>().sct);
+			if (k >= 2) Assert.Equal(10, Find(at[k]).GetComponent<ud_chara>().sct);
 			for (int r = 0; r < 4; r++) Assert.Equal(r == rag[k], YsHero.hero_rag[r].activeSelf);
 			Assert.False(YsHero.hero_shadow.activeSelf);
 		}
@@ -131,8 +131,12 @@ public class YsTests
 	}
 
 	[Fact]
-	public void Walking_into_the_water_kills_with_a_splash_and_the_ragdoll_splashes_once()
+	public void A_ragdoll_lands_on_the_ground_and_splashes_once_only_over_the_water()
 	{
+		Stage();
+		Program.Run("1 r");
+		Assert.DoesNotContain("snd_water", Program.Run("300"));
+		Assert.InRange(Find("rag2_body").transform.position.y, 0, 0.2f);
 		Stage();
 		Put("hero", 0, 1, 16);
 		string line = Program.Run("60");

@@ -94,6 +94,8 @@ namespace UnityEngine
 		public float volume = 1;
 		public float pitch = 1;
 		public float time;
+		/// <summary>Played when its object wakes, as the inspector's default.</summary>
+		public bool playOnAwake = true;
 		public bool isPlaying { get; private set; }
 		public void Play() { time = 0; isPlaying = true; started.Add(name); }
 		public void Stop() { isPlaying = false; }

@@ -66,7 +66,7 @@ namespace UnityEngine
 		internal static void Added(Component c)
 		{
 			components.Add(c);
-			MonoBehaviour b = c as MonoBehaviour;
+			Behaviour b = c as Behaviour;
 			if (b != null && building == 0 && c.gameObject.inScene && c.gameObject.activeInHierarchy) Awake(b);
 		}
 
@@ -78,7 +78,7 @@ namespace UnityEngine
 		{
 			foreach (Component c in components.ToArray())
 			{
-				MonoBehaviour b = c as MonoBehaviour;
+				Behaviour b = c as Behaviour;
 				if (b == null || b.awoken || !b.alive || !b.gameObject.inScene || !b.gameObject.activeInHierarchy) continue;
 				if (under != null && !IsUnder(b.transform, under.transform)) continue;
 				Awake(b);
@@ -89,10 +89,13 @@ namespace UnityEngine
 			for (; t != null; t = t.parent) if (t == top) return true;
 			return false;
 		}
-		static void Awake(MonoBehaviour b)
+		/// <summary>A MonoBehaviour gets Awake; an AudioSource with playOnAwake starts playing.</summary>
+		static void Awake(Behaviour b)
 		{
 			b.awoken = true;
-			Call(b, "Awake");
+			AudioSource a = b as AudioSource;
+			if (b is MonoBehaviour) Call((MonoBehaviour)b, "Awake");
+			else if (a != null && a.playOnAwake && a.enabled) a.Play();
 		}
 
 		/// <summary>One frame of step seconds.</summary>
@@ -349,7 +352,7 @@ namespace UnityEngine
 		{
 			bool user = from is MonoBehaviour;
 			foreach (FieldInfo f in Fields(from.GetType(), user ? typeof(MonoBehaviour) : typeof(Component)))
-				if (!user || Serialized(f)) f.SetValue(to, Remap(f.GetValue(from), map));
+				if (user ? Serialized(f) : !f.IsNotSerialized) f.SetValue(to, Remap(f.GetValue(from), map));
 			Behaviour b = from as Behaviour;
 			if (b != null) ((Behaviour)to).enabled = b.enabled;
 		}

@@ -147,11 +147,12 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		public bool enabled = true;
+		[NonSerialized] internal bool awoken;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awoken, started;
+		internal bool started;
 	}
 
 	public class Transform : Component

@@ -1,6 +1,6 @@
 // A stand-in for the Unity engine (not Unity's code): plain box physics. Colliders are boxes
 // (rotation ignored), a character controller is pushed out of solid boxes, rigidbodies move by
-// their velocity, and raycasts hit the nearest box.
+// their velocity and land on solid boxes, and raycasts hit the nearest box.
 using System;
 using System.Collections.Generic;
 
@@ -39,11 +39,37 @@ namespace UnityEngine
 		}
 		internal bool HasBody()
 		{
-			if (GetComponent<CharacterController>() != null) return true;
+			return GetComponent<CharacterController>() != null || HasRigidbody();
+		}
+		internal bool HasRigidbody()
+		{
 			for (Transform t = transform; t != null; t = t.parent) if (t.GetComponent<Rigidbody>() != null) return true;
 			return false;
 		}
 		internal bool Active() { return enabled && alive && gameObject.inScene && gameObject.activeInHierarchy; }
+
+		/// <summary>Moves the object out of o along the shortest way: the axis (-1 when apart) and the push.</summary>
+		internal int PushOut(Box o, out float push)
+		{
+			Box me = bounds;
+			push = 0;
+			if (!me.Overlaps(o)) return -1;
+			int best = 0; push = float.MaxValue;
+			for (int axis = 0; axis < 3; axis++)
+			{
+				float up = o.Max(axis) - me.Min(axis), dn = o.Min(axis) - me.Max(axis);
+				float p = Math.Abs(up) < Math.Abs(dn) ? up : dn;
+				if (Math.Abs(p) < Math.Abs(push)) { push = p; best = axis; }
+			}
+			Shift(best, push);
+			return best;
+		}
+		internal void Shift(int axis, float d)
+		{
+			Vector3 p = transform.position;
+			if (axis == 0) p.x += d; else if (axis == 1) p.y += d; else p.z += d;
+			transform.position = p;
+		}
 	}
 
 	/// <summary>A box that Move pushes out of solid colliders.</summary>
@@ -74,26 +100,12 @@ namespace UnityEngine
 			}
 			foreach (Collider s in solids)
 			{
-				Box o = s.bounds, me = bounds;
-				if (!me.Overlaps(o)) continue;
-				int best = 0; float push = float.MaxValue;
-				for (int axis = 0; axis < 3; axis++)
-				{
-					float up = o.Max(axis) - me.Min(axis), dn = o.Min(axis) - me.Max(axis);
-					float p = Math.Abs(up) < Math.Abs(dn) ? up : dn;
-					if (Math.Abs(p) < Math.Abs(push)) { push = p; best = axis; }
-				}
-				Shift(best, push);
-				flags |= best != 1 ? CollisionFlags.Sides : (push > 0 ? CollisionFlags.CollidedBelow : CollisionFlags.Above);
+				float push;
+				int best = PushOut(s.bounds, out push);
+				if (best >= 0) flags |= best != 1 ? CollisionFlags.Sides : (push > 0 ? CollisionFlags.CollidedBelow : CollisionFlags.Above);
 			}
 			collisionFlags = flags;
 			return flags;
-		}
-		void Shift(int axis, float d)
-		{
-			Vector3 p = transform.position;
-			if (axis == 0) p.x += d; else if (axis == 1) p.y += d; else p.z += d;
-			transform.position = p;
 		}
 	}
 
@@ -130,6 +142,24 @@ namespace UnityEngine
 				if (r == null || r.isKinematic || !r.alive || !r.gameObject.inScene || !r.gameObject.activeInHierarchy) continue;
 				if (r.useGravity) r.velocity.y -= 9.81f * Time.deltaTime;
 				r.transform.position = r.transform.position + r.velocity * Time.deltaTime;
+				Collider me = r.GetComponent<Collider>();
+				if (me != null && me.Active()) Land(r, me, components);
+			}
+		}
+		/// <summary>Pushes a rigidbody's box out of solid boxes that have no rigidbody of their own and
+		/// stops its motion into them; one resting on top stops sliding as well (plain friction).</summary>
+		static void Land(Rigidbody r, Collider me, List<Component> components)
+		{
+			foreach (Component c in components)
+			{
+				Collider s = c as Collider;
+				if (s == null || s == me || s.isTrigger || !s.Active() || s.HasRigidbody()) continue;
+				float push;
+				int axis = me.PushOut(s.bounds, out push);
+				if (axis == 1 && push > 0) r.velocity = Vector3.zero;
+				else if (axis == 0 && r.velocity.x * push < 0) r.velocity.x = 0;
+				else if (axis == 1 && r.velocity.y * push < 0) r.velocity.y = 0;
+				else if (axis == 2 && r.velocity.z * push < 0) r.velocity.z = 0;
 			}
 		}
 		internal static List<Collider> Solids(CharacterController me)
