@@ -202,8 +202,8 @@ public static class SaGame
 		Walker(boss, 2, 3);
 		boss.GetComponent<ud_chara>().kasanari_pushed = false;
 		Scene.Hitbox("hitbox", boss.transform, Enemy, 2, 3);
-		Attack(boss.transform, 2.2f);
 		GameObject nakami = Scene.Obj("nakami", boss.transform);
+		Attack(nakami.transform, 2.2f);
 		GameObject gauge = Scene.Obj("boss_gauge", boss.transform, 0, 3);
 		gauge.SetActive(false);
 		GameObject readygo = Scene.Prefab("readygo");

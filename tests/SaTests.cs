@@ -237,6 +237,12 @@ public class SaTests
 		Assert.Contains("result(Clone)=RESULT", Program.Run("20"));
 		Program.Run("250");
 		Assert.Equal(10000, master.katudou_hanni2.x);
+		foreach (Object t in Object.FindObjectsOfType(typeof(sa_teki))) Object.Destroy(((sa_teki)t).gameObject);
+		Program.Run("60");
+		float life = Hero.life;
+		Find("hero").transform.position = new Vector3(50, 1, 0);
+		Program.Run("300 Horizontal=1");
+		Assert.True(Find("hero").transform.position.x > 70 && Hero.life == life);
 	}
 
 	[Fact]
