@@ -249,6 +249,7 @@ public class ad_teki : MonoBehaviour {
 		if(enemytype=="koware"){koware_parts();}
 		if(enemytype=="koware_no"){koware_parts();}
 		if(enemytype=="koware_line"){koware_parts();}
+		if(enemytype=="koware_noline"){koware_parts();}
 		if(enemytype=="eff1"){eff_randombaku();}
 		if(enemytype=="items"){items();}
 		if(enemytype=="clears"){clears();}
@@ -1424,6 +1425,7 @@ public void dest(int bre=0)
 			{
 				anim.Play("open");
 				gunrate=0.03f;
+				sct2=0;
 			}
 			
 			if(gunok && as_.nowstate=="shoot")

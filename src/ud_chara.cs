@@ -402,7 +402,6 @@ public class ud_chara : MonoBehaviour
 			finaltrans();
 			findwall();
 			findstand();
-			findwall();
 			
 		}
 		if (fall_and_land == false)
@@ -502,6 +501,10 @@ public class ud_chara : MonoBehaviour
 					}
 				}
 				
+			}
+			if (heroes[hero_nownearest] == null)
+			{
+				return;
 			}
 			nearesthero_pos = heroes[hero_nownearest].transform.position;
 			

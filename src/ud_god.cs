@@ -300,7 +300,7 @@ using UnityEngine;
 			mouseposition_percent.x = mouseposition.x / Screen.width;
 			mouseposition_percent.y = mouseposition.y / Screen.height;
 			
-			mouseposition_percent_oneone = ((mouseposition_percent/2 ) + mouseposition_percent) * 2;
+			mouseposition_percent_oneone = (mouseposition_percent - new Vector3(0.5f, 0.5f, 0)) * 2;
 			
 		}
 		

@@ -39,8 +39,8 @@ public class ud_tenmetsu : MonoBehaviour {
 		if(affectchr.sct>=5000 && affectchr.grd <0.03f){
 			flabyou=0.2f;	
 		}
-		// Each frame the flash time is taken from affectchr.damaged_tenmetsu.
-		flabyou=affectchr.damaged_tenmetsu;
+		// Each frame the flash time is at least affectchr.damaged_tenmetsu.
+		flabyou=Mathf.Max(flabyou,affectchr.damaged_tenmetsu);
 		if(flabyou>0){
 			flabyou-=Time.deltaTime;
 			float golem=0;

@@ -74,6 +74,12 @@ public class AdTests
 		string line = Hit(Hero.bullet_2, "dual");
 		Assert.Equal(300 + 5 * 200, God.score);
 		Assert.Matches("snd_bonus($| )", line);
+		GameObject part = Find("tower_part");
+		part.GetComponent<ad_teki>().enemytype = "koware_noline";
+		part.GetComponent<ud_chara>().life = 1;
+		Hit(Hero.bullet_1, "tower_part");
+		Assert.False(part.activeSelf);
+		Assert.Equal(1300 + 300, God.score);
 	}
 
 	[Fact]

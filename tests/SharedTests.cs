@@ -60,7 +60,7 @@ public class SharedTests
 		Assert.Equal(2, chr.transform.position.x, 2);
 		int touching = chr.side_atari;
 		Frames(5);
-		Assert.Equal(touching + 10, chr.side_atari);
+		Assert.Equal(touching + 5, chr.side_atari);
 		Assert.Equal(2, chr.transform.position.x, 2);
 	}
 
@@ -90,6 +90,9 @@ public class SharedTests
 		Assert.Equal(0, god.keyright);
 		Assert.Equal(0, god.keyz);
 		Assert.Equal(270, god.leverdir_float);
+		Input.mousePosition = new Vector3(320, 720, 0);
+		Frames(1);
+		Assert.Equal(new Vector3(-0.5f, 1, 0), god.mouseposition_percent_oneone);
 	}
 
 	[Fact]
